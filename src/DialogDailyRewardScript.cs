@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class DialogDailyRewardScript : MonoBehaviour {
+
+	GameDbo dbo = new GameDbo ();
+
+	// Use this for initialization
+	void Awake () {
+		
+	}
+
+	// Use this for initialization
+	void Start () {
+		int dayilyCoinReward = dbo.DadilyCoinReward ();
+
+		if (dayilyCoinReward > 0) {
+			gameObject.GetComponent<Animation>().Play ("ShowDialogs");
+			transform.Find("CoinNumber").GetComponent<UILabel>().text = string.Empty + dayilyCoinReward;
+		}
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class FpsNGUI : MonoBehaviour {
+	
+	public float updateInterval = 0.5F;
+	
+	private float accum   = 0; 	//FPS accumulated over the interval
+	private int   frames  = 0; 	//Frames rendered over the interval
+	private float timeLeft; 	// Left time for current interval
+	
+	void Awake ()
+	{
+		Application.targetFrameRate = 60;
+	}
+	
+	void Start ()
+	{
+		timeLeft = updateInterval; 
+	}
+	
+	void Update ()
+	{
+		timeLeft -= Time.deltaTime;
+		accum += Time.timeScale/ Time.deltaTime;
+		++frames;
+
+		// Interval ended - update GUI text and start new interval
+		if( timeLeft <= 0.0 )
+		{
+			gameObject.GetComponent<UILabel>().text = string.Empty + (accum/frames).ToString("f2");
+
+			timeLeft = updateInterval;
+			accum = 0;
+			frames = 0;
+		}
+	}
+}

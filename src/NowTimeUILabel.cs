@@ -1,0 +1,26 @@
+using UnityEngine;
+using System;
+
+public class NowTimeUILabel : MonoBehaviour {
+
+	private UILabel myLabel;
+
+	// Use this for initialization
+	void Start () {
+		myLabel = gameObject.GetComponent<UILabel> ();
+
+		InvokeRepeating ("UpdateNowTime", 0f, 0.25f); // > 20fps
+	}
+
+	// update the now datetime text
+	// format:  hh:mm:ss
+	void UpdateNowTime ()
+	{
+		myLabel.text = DateTime.Now.ToString ("hh:mm:ss");
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides the win dialog's texts on creation by shrinking them to 1/10000 of their size, so they can
+/// be scaled back up when shown.
+/// </summary>
+public class SuccessDialogLogic : MonoBehaviour {
+
+	public GameObject starLabel;
+	public GameObject starText;
+	public GameObject coinLabel;
+	public GameObject coinText;
+    public GameObject youwin;
+
+	void Awake () {
+		// Scaling multiplies the current size, so each text keeps its prefab proportions when it
+		// is scaled back by 10000.
+		starLabel.gameObject.transform.localScale = starLabel.gameObject.transform.localScale*0.0001f;
+		starText.gameObject.transform.localScale = starText.gameObject.transform.localScale*0.0001f;
+		coinLabel.gameObject.transform.localScale = coinLabel.gameObject.transform.localScale*0.0001f;
+		coinText.gameObject.transform.localScale = coinText.gameObject.transform.localScale*0.0001f;
+        youwin.gameObject.transform.localScale = youwin.gameObject.transform.localScale * 0.0001f;
+
+	}
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
