@@ -83,7 +83,7 @@ public class BunLabelBarController : MonoBehaviour
 	 
     /// <summary>
     /// Adds the score, counts one more pop, saves game state, and shows the pass tip once when the
-    /// target score is reached. The Hiden check keeps later labels from replaying it.
+    /// target score is reached. The Waite check keeps later labels from replaying it.
     /// </summary>
     IEnumerator DestroyLabel(GameObject go, float delay, int score)
     {
@@ -96,7 +96,7 @@ public class BunLabelBarController : MonoBehaviour
 		if (LoadingController.gameStatus.totalScore >= LoadingController.targetScore)
 		{
 			Debug.Log("Show:"+CheerTip.GetComponent<PassLabelLogic>().State);
-			if(CheerTip.GetComponent<PassLabelLogic>().State == PassLabelLogic.CheerState.Hiden)
+			if(CheerTip.GetComponent<PassLabelLogic>().State == PassLabelLogic.CheerState.Waite)
 			{
 				Debug.Log("Show");
 				BunTableController.Instance.PlayPopClear();

@@ -80,9 +80,9 @@ public class MainMenuController : MonoBehaviour {
 		}
 		
 		// 每次進入Title Menu 時都檢查 Ad 是否有安裝，如果沒有安裝就再安裝一次。
-		if (!XCodeFunctionCaller.ElleLia_IsAdInstalled())
+		if (!XCodeFunctionCaller.SyvolinMe_IsAdInstalled())
 		{
-			XCodeFunctionCaller.ElleLia_InstallAdBanner();	
+			XCodeFunctionCaller.SyvolinMe_InstallAdBanner();	
 		}
 		
 		
