@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -82,7 +83,7 @@ namespace Player
 				return "no active object " + objectName + "\n";
 			}
 			object value = arg;
-			if (arg == "true" || arg == "false") {
+			if ((arg == "true" || arg == "false") && !TakesString(go, method)) {
 				value = arg == "true";
 			} else if (arg != null && arg.StartsWith("@")) {
 				value = GameObject.Find(arg.Substring(1));
@@ -93,6 +94,19 @@ namespace Player
 			go.SendMessage(method, value);
 			EngineHost.Step();
 			return "";
+		}
+
+		// The activity's UnitySendMessage always passes a string, so "true" stays one for a method
+		// that takes a string (setShowWall); an NGUI checkbox sends a bool.
+		static bool TakesString(GameObject go, string method)
+		{
+			foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>()) {
+				MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[] { typeof(string) }, null);
+				if (m != null) {
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>

@@ -196,6 +196,7 @@ namespace Player
 			board.bunFramePrefab.AddComponent<SpriteBunFrame>();
 			board.bunCorner = Prefab("BunCorner", GameLayer);
 			board.bunCorner.AddComponent<tk2dSprite>();
+			board.bunCorner.AddComponent<MeshRenderer>();
 			board.Sparks = Make("Sparks", table.transform, GameLayer);
 
 			board.effectTypeBlue = Prefab("Effect-Blue", GameLayer);

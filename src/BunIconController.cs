@@ -96,6 +96,7 @@ public class BunIconController : MonoBehaviour
 	
 		void SetSpriteColor (Color newColor)
 		{
+				gameObject.transform.Find ("SlicedSpritePanel").GetComponent<UISlicedSprite> ().color = newColor;
 		} 
 	
 		public void SetBunType (int t)

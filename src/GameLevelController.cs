@@ -315,6 +315,11 @@ public class GameLevelController : MonoBehaviour
             panelGameOver.SetActive(true);
             SyvolinHelper.CallAnimationOnClickWihtUIButton("Button-GameOver_Show");
 
+            // The game is the Classic mode, so its total goes on the Classic board.
+            SyvolinLocalLeaderboard board = new SyvolinLocalLeaderboard(Const.FILE_LEADERBOARD_CLASSIC);
+            board.AddNewRecord(LoadingController.gameStatus.totalScore);
+            board.SaveDataToFile();
+
         }
     }
 

@@ -39,7 +39,19 @@ public class PanelLeaderboardController : MonoBehaviour {
 	
 	}
 	
+	// Rows shown before are taken away; the board's records, best first, each get a new row.
 	void LoadRecordListByType(string strConstStr){
+		SyvolinLocalLeaderboard board = new SyvolinLocalLeaderboard(strConstStr);
+		foreach (Transform row in recordListRoot.transform) {
+			Destroy(row.gameObject);
+		}
+		for (int i = 0; i < board.MyList.Count; i++) {
+			GameObject row = (GameObject)Instantiate(prefabByItem);
+			row.transform.parent = recordListRoot.transform;
+			row.SetActive(true);
+			SyvolinLocalLeaderboard.LeaderboardItemRecord record = board.MyList[i];
+			row.GetComponent<RecordItemController>().SetInfo(i + 1, record.GetName, record.GetScore, record.GetTime);
+		}
 	}
 	
 	void OnEnable () {
