@@ -87,14 +87,6 @@ public class UIButtonPlayAnimation : MonoBehaviour {
 }
 
 public static class NGUITools {
-	public static AudioSource PlaySound(AudioClip clip) {
-		return PlaySound(clip, 1f, 1f);
-	}
-
-	public static AudioSource PlaySound(AudioClip clip, float volume) {
-		return PlaySound(clip, volume, 1f);
-	}
-
 	// There is no audio here: nothing plays and no source is made.
 	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch) {
 		return null;

@@ -15,7 +15,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum KeyCode { None, Escape, Menu, Space, Return }
+	public enum KeyCode { None, Escape, Menu }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -85,14 +85,6 @@ namespace UnityEngine
 			throw new ArgumentException("Instantiate: not a GameObject or Component");
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Instantiate(original);
-			GameObject go = o is GameObject ? (GameObject)o : ((Component)o).gameObject;
-			go.transform.position = position;
-			go.transform.localRotation = rotation;
-			return o;
-		}
 
 		public override string ToString() { return name; }
 	}
@@ -102,7 +94,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
@@ -133,8 +124,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public void SetActive(bool value)
 		{
@@ -205,20 +194,6 @@ namespace UnityEngine
 			return components.Where(c => !c.destroyed && c is T).Select(c => c as T).ToArray();
 		}
 
-		public T GetComponentInChildren<T>() where T : class
-		{
-			T mine = GetComponent<T>();
-			if (mine != null) {
-				return mine;
-			}
-			foreach (Transform child in transform) {
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null) {
-					return found;
-				}
-			}
-			return null;
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
@@ -293,20 +268,16 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner == null ? base.name : owner.name; } set { if (owner == null) base.name = value; else owner.name = value; } }
-		public string tag { get { return owner.tag; } }
 		public bool active { get { return owner.active; } set { owner.active = value; } }
 
 		public AudioSource audio { get { return owner.audio; } }
 		public Collider collider { get { return owner.collider; } }
 		public Renderer renderer { get { return owner.renderer; } }
-		public Camera camera { get { return owner.camera; } }
-		public Animation animation { get { return owner.animation; } }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return owner.GetComponent(t); }
 		public Component GetComponent(string className) { return owner.GetComponent(className); }
 		public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
@@ -362,7 +333,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -379,9 +349,7 @@ namespace UnityEngine
 			Engine.invokes.Add(new Engine.InvokeState { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
 		}
 
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -401,7 +369,6 @@ namespace UnityEngine
 			set { localPosition = parentT == null ? value : Divide(value - parentT.position, parentT.lossyScale); }
 		}
 
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
 		// Setting the parent keeps the world position and scale, as Unity does.
 		public Transform parent {
@@ -455,7 +422,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")"; }
@@ -480,7 +446,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
 	}
@@ -498,14 +463,8 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color blue { get { return new Color(0, 0, 1, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-		public static Color magenta { get { return new Color(1, 0, 1, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
 		public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
 		public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
@@ -513,14 +472,7 @@ namespace UnityEngine
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
 		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
-		public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return x + (y - x) * t; }
 		public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
-	}
-
-	public struct Rect
-	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
 	public struct Plane
@@ -539,14 +491,10 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform { get; internal set; }
-		public Collider collider { get; internal set; }
-		public float distance { get; internal set; }
-		public Vector3 point { get; internal set; }
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -557,20 +505,13 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static bool Approximately(float a, float b) { return Math.Abs(a - b) < 1e-6f; }
 	}
 
 	public static class Random
@@ -578,7 +519,6 @@ namespace UnityEngine
 		internal static System.Random rng = new System.Random();
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	// Simulated time: each frame adds a fixed deltaTime of 1/60 s.
@@ -588,7 +528,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public static class Screen
@@ -613,7 +552,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static int targetFrameRate = -1;
 		public static string persistentDataPath { get; internal set; }
-		public static string loadedLevelName { get { return Engine.sceneName; } }
 
 		public static void LoadLevel(string name) { Engine.pendingLoad = name; Engine.pendingAsync = null; }
 
@@ -624,7 +562,6 @@ namespace UnityEngine
 			return Engine.pendingAsync;
 		}
 
-		public static void Quit() { }
 	}
 
 	public static class Input
@@ -635,10 +572,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && fire1Down; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && fire1Down; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return touchList; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 	}
 
 	// Kept in a file under persistentDataPath, so the values last from run to run.
@@ -680,7 +615,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, "i" + value); }
-		public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "s" + value); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
@@ -691,11 +625,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v.StartsWith("i") ? int.Parse(v.Substring(1)) : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string v;
-			return Values.TryGetValue(key, out v) && v.StartsWith("f") ? float.Parse(v.Substring(1), System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-		}
 
 		public static string GetString(string key) { return GetString(key, ""); }
 
@@ -705,9 +634,7 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v.StartsWith("s") ? v.Substring(1) : defaultValue;
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
 	// The game's effect prefabs are missing art: each load gives a blank, inactive placeholder
@@ -727,8 +654,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public int cullingMask = -1;
 		public float farClipPlane = 1000f;
-		public float nearClipPlane = 0.3f;
-		public float depth;
 
 		public static Camera[] allCameras {
 			get {
@@ -736,7 +661,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera main { get { return allCameras.FirstOrDefault(); } }
 
 		// A plain projection: one screen pixel is one world unit, the screen's centre is the
 		// camera's x and y, and z is kept.
@@ -767,9 +691,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 extents = new Vector3(0.5f, 0.5f, 0.5f);
-		public Vector3 size { get { return extents * 2f; } set { extents = value / 2f; } }
 	}
 
 	public static class Physics
@@ -789,7 +711,7 @@ namespace UnityEngine
 						continue;
 					}
 					Vector3 s = go.transform.lossyScale;
-					Vector3 c = go.transform.position + Vector3.Scale(box.center, s);
+					Vector3 c = go.transform.position;
 					Vector3 e = new Vector3(Math.Abs(box.extents.x * s.x), Math.Abs(box.extents.y * s.y), Math.Abs(box.extents.z * s.z));
 					if (Math.Abs(ray.origin.x - c.x) > e.x || Math.Abs(ray.origin.y - c.y) > e.y || c.z + e.z < ray.origin.z) {
 						continue;
@@ -798,14 +720,13 @@ namespace UnityEngine
 					if (d <= distance && d < best) {
 						best = d;
 						found = true;
-						hitInfo = new RaycastHit { transform = go.transform, collider = box, distance = d, point = new Vector3(ray.origin.x, ray.origin.y, ray.origin.z + d) };
+						hitInfo = new RaycastHit { transform = go.transform };
 					}
 				}
 			}
 			return found;
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
 	}
 
 	public class AudioClip : Object { }
@@ -813,16 +734,12 @@ namespace UnityEngine
 	// Plain: it keeps what it is told and plays nothing.
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
 		public float maxDistance = 500f;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastOneShot { get; private set; }
 		public float lastOneShotVolume { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; lastOneShotVolume = volumeScale; }
 	}
@@ -831,10 +748,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public string lastPlayed { get; private set; }
-		public bool isPlaying { get { return lastPlayed != null; } }
-		public bool Play() { return Play("default"); }
 		public bool Play(string animation) { lastPlayed = animation; return true; }
-		public void Stop() { lastPlayed = null; }
 	}
 
 	public class Light : Behaviour
@@ -845,7 +759,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 	}
@@ -1144,7 +1057,6 @@ namespace UnityEngine
 			map[original] = copy;
 			map[original.transform] = copy.transform;
 			copy.layer = original.layer;
-			copy.tag = original.tag;
 			copy.activeSelfFlag = original.activeSelfFlag;
 			copy.transform.localPosition = original.transform.localPosition;
 			copy.transform.localScale = original.transform.localScale;
@@ -1195,7 +1107,7 @@ namespace UnityEngine
 			if (t.IsPrimitive || t == typeof(string) || t.IsEnum || typeof(Object).IsAssignableFrom(t)) {
 				return true;
 			}
-			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Quaternion) || t == typeof(Color) || t == typeof(Rect)) {
+			if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Quaternion) || t == typeof(Color)) {
 				return true;
 			}
 			if (t.IsArray) {

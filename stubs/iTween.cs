@@ -485,16 +485,8 @@ public static class iTweenExtensions {
 		iTween.MoveTo(go, iTween.Hash("position", position, "time", time, "delay", delay, "easetype", ToITween(easeType)));
 	}
 
-	public static void MoveTo(this GameObject go, Vector3 position, float time, float delay) {
-		MoveTo(go, position, time, delay, EaseType.linear);
-	}
-
 	public static void ScaleTo(this GameObject go, Vector3 scale, float time, float delay) {
-		ScaleTo(go, scale, time, delay, EaseType.linear);
-	}
-
-	public static void ScaleTo(this GameObject go, Vector3 scale, float time, float delay, EaseType easeType) {
-		iTween.ScaleTo(go, iTween.Hash("scale", scale, "time", time, "delay", delay, "easetype", ToITween(easeType)));
+		iTween.ScaleTo(go, iTween.Hash("scale", scale, "time", time, "delay", delay, "easetype", iTween.EaseType.linear));
 	}
 
 	public static void PunchScale(this GameObject go, Vector3 amount, float time, float delay) {
