@@ -117,8 +117,8 @@ namespace Player
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.Append("scene ").Append(EngineHost.SceneName).Append('\n');
-			if (BunTableController.Instance != null && BunTableController.Instance.GetGridCellByXY(0, 0) != null
-			    && BunTableController.Instance.GetGridCellByXY(0, 0).Bun != null) {
+			GridCell corner = BunTableController.Instance == null ? null : BunTableController.Instance.GetGridCellByXY(0, 0);
+			if (corner != null && corner.Bun != null) {
 				for (int row = Const.REAL_ROWS_COUNT - 1; row >= 0; row--) {
 					sb.Append(row.ToString().PadLeft(2)).Append(' ');
 					for (int col = 0; col < BunTableController.normalGridColumnCount; col++) {

@@ -49,8 +49,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static implicit operator bool(Object o) { return o != null; }
-
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
 		public static void Destroy(Object obj, float t)
@@ -76,15 +74,8 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			if (original is GameObject) {
-				return Engine.Clone((GameObject)original);
-			}
-			if (original is Component) {
-				return Engine.Clone(((Component)original).gameObject).GetComponent(original.GetType());
-			}
-			throw new ArgumentException("Instantiate: not a GameObject or Component");
+			return Engine.Clone((GameObject)original);
 		}
-
 
 		public override string ToString() { return name; }
 	}
@@ -94,8 +85,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -194,12 +183,9 @@ namespace UnityEngine
 			return components.Where(c => !c.destroyed && c is T).Select(c => c as T).ToArray();
 		}
 
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		// Calls the public or private method of that name on each component, with no parameter or
 		// with one that takes the value. As in Unity, inactive objects get no messages.
@@ -267,7 +253,7 @@ namespace UnityEngine
 		internal GameObject owner;
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public override string name { get { return owner == null ? base.name : owner.name; } set { if (owner == null) base.name = value; else owner.name = value; } }
+		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public bool active { get { return owner.active; } set { owner.active = value; } }
 
 		public AudioSource audio { get { return owner.audio; } }
@@ -275,7 +261,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return owner.renderer; } }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return owner.GetComponent(t); }
 		public Component GetComponent(string className) { return owner.GetComponent(className); }
 		public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
@@ -348,8 +333,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.InvokeState { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
 		}
-
-
 	}
 
 	public class Transform : Component, IEnumerable
@@ -368,7 +351,6 @@ namespace UnityEngine
 			get { return parentT == null ? localPosition : parentT.position + Vector3.Scale(parentT.lossyScale, localPosition); }
 			set { localPosition = parentT == null ? value : Divide(value - parentT.position, parentT.lossyScale); }
 		}
-
 
 		// Setting the parent keeps the world position and scale, as Unity does.
 		public Transform parent {
@@ -437,7 +419,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -465,9 +446,6 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
-		public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
-		public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
 		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
@@ -479,7 +457,6 @@ namespace UnityEngine
 	{
 		public Vector3 normal;
 		public float distance;
-		public Plane(Vector3 inNormal, float d) { normal = inNormal; distance = d; }
 	}
 
 	public struct Ray
@@ -506,7 +483,6 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
@@ -561,19 +537,18 @@ namespace UnityEngine
 			Engine.pendingAsync = new AsyncOperation();
 			return Engine.pendingAsync;
 		}
-
 	}
 
 	public static class Input
 	{
 		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static bool fire1Down;
-		internal static Touch[] touchList = new Touch[0];
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && fire1Down; }
-		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return touchList; } }
+		// The host feeds the mouse, as on a desktop player: no touches.
+		public static int touchCount { get { return 0; } }
+		public static Touch[] touches { get { return new Touch[0]; } }
 	}
 
 	// Kept in a file under persistentDataPath, so the values last from run to run.
@@ -625,7 +600,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v.StartsWith("i") ? int.Parse(v.Substring(1)) : defaultValue;
 		}
 
-
 		public static string GetString(string key) { return GetString(key, ""); }
 
 		public static string GetString(string key, string defaultValue)
@@ -633,8 +607,6 @@ namespace UnityEngine
 			string v;
 			return Values.TryGetValue(key, out v) && v.StartsWith("s") ? v.Substring(1) : defaultValue;
 		}
-
-
 	}
 
 	// The game's effect prefabs are missing art: each load gives a blank, inactive placeholder
@@ -660,7 +632,6 @@ namespace UnityEngine
 				return Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Camera>()).Where(c => c.enabled).ToArray();
 			}
 		}
-
 
 		// A plain projection: one screen pixel is one world unit, the screen's centre is the
 		// camera's x and y, and z is kept.
@@ -726,7 +697,6 @@ namespace UnityEngine
 			}
 			return found;
 		}
-
 	}
 
 	public class AudioClip : Object { }
@@ -736,12 +706,10 @@ namespace UnityEngine
 	{
 		public float maxDistance = 500f;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
 		public float lastOneShotVolume { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; lastOneShotVolume = volumeScale; }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShotVolume = volumeScale; }
 	}
 
 	// Plain: it keeps the name of the clip it was last told to play.
@@ -760,7 +728,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
-		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 	}
 
 	public class Renderer : Component
@@ -774,7 +741,7 @@ namespace UnityEngine
 
 	// Stands in for the Android activity: every call is printed on standard output and does
 	// nothing else. Billing's calls (payMode...) therefore never pay: nothing calls the game back.
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string className;
 
@@ -786,12 +753,6 @@ namespace UnityEngine
 			Console.Out.WriteLine("[activity] " + methodName + "(" + joined + ")");
 		}
 
-		public T Call<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return default(T);
-		}
-
 		public T GetStatic<T>(string fieldName)
 		{
 			if (typeof(T) == typeof(AndroidJavaObject)) {
@@ -799,8 +760,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -823,14 +782,10 @@ namespace UnityEngine
 		// folder for no prefs).
 		public static void Reset(string dataPath)
 		{
-			foreach (GameObject go in Engine.objects.ToArray()) {
-				go.DestroyNow();
-			}
-			Engine.objects.Clear();
+			Engine.Unload();
 			Engine.builders.Clear();
 			Engine.coroutines.Clear();
 			Engine.invokes.Clear();
-			Engine.destroyQueue.Clear();
 			Engine.pendingLoad = null;
 			Engine.sceneName = null;
 			Time.time = 0;
@@ -871,7 +826,6 @@ namespace UnityEngine
 		{
 			Input.keysDown.Clear();
 			Input.fire1Down = false;
-			Input.touchList = new Touch[0];
 		}
 	}
 
@@ -954,23 +908,26 @@ namespace UnityEngine
 			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> lifecycle = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+
 		// Calls a lifecycle message; as in Unity, an exception is logged and the frame goes on.
-		internal static object Call(Component c, string message)
+		// The method each type has for a message is looked up once, since Update runs every frame.
+		internal static void Call(Component c, string message)
 		{
-			MethodInfo m = FindMessage(c.GetType(), message, null);
-			if (m == null || m.GetParameters().Length != 0) {
-				return null;
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(c.GetType(), message);
+			MethodInfo m;
+			if (!lifecycle.TryGetValue(key, out m)) {
+				m = FindMessage(c.GetType(), message, null);
+				lifecycle[key] = m = m != null && m.GetParameters().Length == 0 ? m : null;
+			}
+			if (m == null) {
+				return;
 			}
 			try {
-				object result = m.Invoke(c, null);
-				if (result is IEnumerator && c is MonoBehaviour) {
-					((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
-				}
-				return result;
+				m.Invoke(c, null);
 			} catch (TargetInvocationException e) {
 				LogException(e.InnerException);
 			}
-			return null;
 		}
 
 		internal static void Wake(Component c)
@@ -1123,11 +1080,7 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' couldn't be loaded: no builder registered");
 				return;
 			}
-			foreach (GameObject go in objects.ToArray()) {
-				go.DestroyNow();
-			}
-			objects.Clear();
-			destroyQueue.Clear();
+			Unload();
 			sceneName = name;
 			building = true;
 			try {
@@ -1140,6 +1093,15 @@ namespace UnityEngine
 					Activate(go);
 				}
 			}
+		}
+
+		// Destroys every object of the scene; what was waiting to be destroyed goes with it.
+		internal static void Unload()
+		{
+			foreach (GameObject go in objects.ToArray()) {
+				go.DestroyNow();
+			}
+			destroyQueue.Clear();
 		}
 
 		internal static void Advance(CoroutineState state)
@@ -1197,7 +1159,7 @@ namespace UnityEngine
 			}
 
 			foreach (CoroutineState state in coroutines.ToArray()) {
-				if (state.owner.destroyed || state.owner.gameObject == null) {
+				if (state.owner.destroyed) {
 					coroutines.Remove(state);
 					continue;
 				}

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Player;
 using UnityEngine;
 using Xunit;
