@@ -31,10 +31,11 @@ namespace Player
 			}
 			switch (words[0]) {
 			case "tap":
-				if (words.Length != 3) {
+				int col, row;
+				if (words.Length != 3 || !int.TryParse(words[1], out col) || !int.TryParse(words[2], out row)) {
 					return "usage: tap COL ROW\n";
 				}
-				return Tap(int.Parse(words[1]), int.Parse(words[2]));
+				return Tap(col, row);
 			case "key":
 				KeyCode key;
 				if (words.Length != 2 || !Enum.TryParse(words[1], out key)) {
@@ -49,10 +50,11 @@ namespace Player
 				}
 				return Send(words[1], words[2], words.Length > 3 ? string.Join(" ", words, 3, words.Length - 3) : null);
 			case "wait":
-				if (words.Length != 2) {
+				float seconds;
+				if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || !float.IsFinite(seconds)) {
 					return "usage: wait SECONDS\n";
 				}
-				EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+				EngineHost.Run(seconds);
 				return "";
 			case "show":
 				return Show();
@@ -111,7 +113,8 @@ namespace Player
 
 		/// <summary>
 		/// The screen as text: the scene, the board top row first (a letter a tile, lower case while
-		/// selected, '.' when empty), then each active label.
+		/// selected, '.' when empty), then each active label, the panels whose animation has played,
+		/// the checkboxes, the sprites with a sprite name and the buttons that play an animation.
 		/// </summary>
 		public string Show()
 		{
@@ -132,23 +135,43 @@ namespace Player
 				}
 				sb.Append('\n');
 			}
-			foreach (UILabel label in ActiveLabels()) {
+			foreach (UILabel label in Active<UILabel>()) {
 				sb.Append(label.name).Append(": ").Append(label.text.Replace("\n", " "));
 				if (label.alpha < 1f) {
 					sb.Append(" (alpha ").Append(label.alpha.ToString("0.00", CultureInfo.InvariantCulture)).Append(')');
 				}
 				sb.Append('\n');
 			}
+			foreach (Animation panel in Active<Animation>()) {
+				if (panel.lastPlayed != null) {
+					sb.Append("panel ").Append(panel.name).Append(": ").Append(panel.lastPlayed).Append('\n');
+				}
+			}
+			foreach (UICheckbox checkbox in Active<UICheckbox>()) {
+				sb.Append(checkbox.name).Append(": ").Append(checkbox.isChecked ? "on" : "off").Append('\n');
+			}
+			foreach (UISprite sprite in Active<UISprite>()) {
+				if (!string.IsNullOrEmpty(sprite.spriteName)) {
+					sb.Append(sprite.name).Append(": ").Append(sprite.spriteName).Append('\n');
+				}
+			}
+			StringBuilder buttons = new StringBuilder();
+			foreach (UIButtonPlayAnimation button in Active<UIButtonPlayAnimation>()) {
+				buttons.Append(' ').Append(button.name);
+			}
+			if (buttons.Length > 0) {
+				sb.Append("buttons:").Append(buttons).Append('\n');
+			}
 			return sb.ToString();
 		}
 
-		static System.Collections.Generic.IEnumerable<UILabel> ActiveLabels()
+		static System.Collections.Generic.IEnumerable<T> Active<T>() where T : Behaviour
 		{
 			foreach (GameObject go in EngineHost.Objects) {
 				if (go.activeInHierarchy) {
-					UILabel label = go.GetComponent<UILabel>();
-					if (label != null && label.enabled) {
-						yield return label;
+					T component = go.GetComponent<T>();
+					if (component != null && component.enabled) {
+						yield return component;
 					}
 				}
 			}
