@@ -60,7 +60,7 @@ public class BunLabelBarController : MonoBehaviour
 			Vector3 pos2 = myAnchor.uiCamera.ScreenToWorldPoint (new Vector3 (pos.x,pos.y, 831f));
 			go.transform.parent = this.gameObject.transform;
 			go.transform.localPosition = new Vector3 (pos2.x + 89f, pos2.y + 46f, this.gameObject.transform.position.z);
-			go.transform.localRotation = new Quaternion (0, 0, 0, 0);
+			go.transform.localRotation = Quaternion.identity;
 			go.gameObject.transform.localScale = new Vector3 (40, 40, 1);
 			UILabel label = (UILabel)go.GetComponent ("UILabel");
 			label.text = "+" + score;
@@ -131,7 +131,7 @@ public class BunLabelBarController : MonoBehaviour
         GameObject go = (GameObject)Instantiate(objEffect);
         go.transform.parent = this.gameObject.transform;
         go.transform.localPosition = new Vector3(pos2.x + 89f, pos2.y + 46f, this.gameObject.transform.position.z);
-        go.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        go.transform.localRotation = Quaternion.identity;
         go.gameObject.transform.localScale = new Vector3(1, 1, 1);
         go.SetActive(true);
         

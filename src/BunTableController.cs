@@ -257,7 +257,7 @@ public class BunTableController : MonoBehaviour
 
 		Sparks.SetActive(false);
         
-        if (PlayerPrefs.GetInt("isMutedBg") == 1) {
+        if (PlayerPrefs.GetInt("isMutedBg", 1) == 1) {
             audio.Play();
         } else {
             audio.Pause();

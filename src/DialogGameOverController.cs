@@ -36,6 +36,8 @@ public class DialogGameOverController : MonoBehaviour
 		}
 
 		transGameOver = gameObject.transform.FindChild ("Group-NormalGameOver");
+		// The volume is needed before Start, by OnEnable when the dialog is first shown.
+		Start ();
 	}
 	
 	// Use this for initialization

@@ -91,6 +91,7 @@ public class GameLevelController : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
+        goBtnMenu = GameObject.Find("Button_ShowMenu");
         shadeBackGround.enabled = false;
         AutoAdjustScreen();
         InitTargetPanel();

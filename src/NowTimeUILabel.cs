@@ -13,10 +13,10 @@ public class NowTimeUILabel : MonoBehaviour {
 	}
 
 	// update the now datetime text
-	// format:  hh:mm:ss
+	// format:  HH:mm:ss
 	void UpdateNowTime ()
 	{
-		myLabel.text = DateTime.Now.ToString ("hh:mm:ss");
+		myLabel.text = DateTime.Now.ToString ("HH:mm:ss");
 	}
 
 	// Update is called once per frame

@@ -113,6 +113,7 @@ public class PassLabelLogic : MonoBehaviour {
 		Hashtable ht = new Hashtable();
 		ht.Add("Time",durTime);
 		ht.Add("LoopType", iTween.LoopType.none);
+		ht.Add("EaseType", easeType.ToString());
 		ht.Add("Delay",delayTime);
 		ht.Add("OnComplete", onCompleteFunction);
 		ht.Add("OnCompleteTarget", gameObject);

@@ -42,7 +42,7 @@ public class SpriteBunFrame : MonoBehaviour {
 	public void SetBackground(bool isSet){
 		string imageName = "bun_empty";
 		myFrame.SwitchCollectionAndSprite(myFrame.collection, myFrame.GetSpriteIdByName(imageName));
-		myFrame.color = new Color(255, 255, 255, 255);
+		myFrame.color = new Color(1, 1, 1, 1);
 	}
 	
 	public void SetEmpty(){

@@ -103,8 +103,9 @@ public class SyvolinLocalLeaderboard
     public int GetRankWithScore(ulong score)
     {
         // Returns the first index whose score is strictly lower than the given one, so a tie ranks
-        // below existing equal scores. Example: scores 900, 500, 500 and a score of 500 returns
-        // -1; 600 returns 1. The scan assumes the list is already sorted highest first.
+        // below existing equal scores, else the end of a board that has room. Example: a full
+        // board of 900, 500, 500 and a score of 500 returns -1; 600 returns 1. The scan assumes
+        // the list is already sorted highest first.
         int currMaxCount = MyList.Count;
 
         for (int i = 0; i < currMaxCount; i++)
@@ -113,6 +114,10 @@ public class SyvolinLocalLeaderboard
             {
                 return i;
             }
+        }
+        if (currMaxCount < maxRecordCount)
+        {
+            return currMaxCount;
         }
 
         return -1;
@@ -166,10 +171,10 @@ public class SyvolinLocalLeaderboard
     /// <param name="fileName">fileName</param>
     public bool SaveDataToFile(string fileName = "")
     {
-        // A non-empty name changes filePathName for later calls, but the write in
-        // CreateNewDataToFile always goes to shortFileName.
+        // A non-empty name changes the file for this and later calls.
         if (string.Empty != fileName)
         {
+            shortFileName = fileName;
             filePathName = Application.persistentDataPath + "/" + fileName;
         }
         return CreateNewDataToFile();

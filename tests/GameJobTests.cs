@@ -83,6 +83,10 @@ namespace Tests
 		public void SoundSwitchesAreSavedAndObeyedByTheGame()
 		{
 			GamePlayer p = Menu();
+			p.Execute("send MainMenu MsgGotoPlayClassic");
+			p.Execute("wait 0.1");
+			Assert.True(GameObject.Find("BunTable").GetComponent<AudioSource>().isPlaying);
+			p.Execute("send GameLevel BackToMainFromGame");
 			p.Execute("send MainMenu OnMuteActivateMusic true");
 			p.Execute("send MainMenu OnMuteActivateSound true");
 			Assert.False(GameObject.Find("MainMenu").GetComponent<AudioSource>().isPlaying);

@@ -205,10 +205,11 @@ namespace Tests
 		public void RankIsTheFirstPlaceStrictlyBeaten()
 		{
 			Fresh.Engine();
-			SyvolinLocalLeaderboard board = Board(20, 900, 500, 500);
+			SyvolinLocalLeaderboard board = Board(3, 900, 500, 500);
 			Assert.Equal(-1, board.GetRankWithScore(500));
 			Assert.Equal(1, board.GetRankWithScore(600));
 			Assert.Equal(0, board.GetRankWithScore(1000));
+			Assert.Equal(3, Board(20, 900, 500, 500).GetRankWithScore(400));
 		}
 
 		[Fact]
@@ -246,6 +247,9 @@ namespace Tests
 			Assert.DoesNotContain("Alice", onDisk);
 			Assert.DoesNotContain("<?xml", onDisk);
 			Assert.DoesNotContain("userScore", onDisk);
+
+			Assert.True(loaded.SaveDataToFile("y.leader"));
+			Assert.Equal(new ulong[] { 900, 500 }, Scores(new SyvolinLocalLeaderboard("y.leader", 20)));
 		}
 	}
 }
