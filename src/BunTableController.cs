@@ -546,10 +546,11 @@ public class BunTableController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Lights up one available group as a hint and starts its one-second tween. SelectFace2 then
-	/// puts the normal face back.
+	/// Lights up one available group as a hint, in place of any selection, and starts its
+	/// one-second tween. SelectFace2 then puts the normal face back.
 	/// </summary>
 	public void SetTipsShow() {
+		ClearGroup();
 		lastGroup = gameLogic.TipsShow();
 		LoadingController.lastMoveTime = -1.0f;
 

@@ -271,7 +271,11 @@ public class GameLevelController : MonoBehaviour
 
     public void OnPopupMenuHided()
     {
-		LoadingController.gameStatus.playStatus = PlayStatus.Play;
+		// Only a pause is resumed; the end-of-level sweep, a game over or a board still dropping
+		// in keep their state.
+		if (LoadingController.gameStatus.playStatus == PlayStatus.Pause) {
+			LoadingController.gameStatus.playStatus = PlayStatus.Play;
+		}
 		SetEnableFontCamera(true);
 		
     }

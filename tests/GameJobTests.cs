@@ -27,6 +27,20 @@ namespace Tests
 			return n;
 		}
 
+		/// <summary>Pops a group of 20, worth 2000 points, that leaves no group: the sweep starts.</summary>
+		static void PopTheLastGroupOfLevelOne(GamePlayer p)
+		{
+			PaintNoGroups();
+			for (int x = 0; x < 10; x++) {
+				Paint(x, 0, BunType.Red);
+				Paint(x, 1, BunType.Red);
+			}
+			p.Execute("tap 0 0");
+			p.Execute("wait 0.2");
+			p.Execute("tap 0 0");
+			Until(p, () => LoadingController.gameStatus.playStatus == PlayStatus.Next);
+		}
+
 		static GamePlayer GameOver()
 		{
 			GamePlayer p = Game();
@@ -278,11 +292,13 @@ namespace Tests
 			PaintNoGroups();
 			Paint(9, 9, BunType.Red);
 			Paint(8, 9, BunType.Red);
-			p.Execute("tap 0 0");
+			Paint(0, 5, BunType.Red);
+			Paint(0, 6, BunType.Red);
+			p.Execute("tap 9 9");
 			p.Execute("wait 2.5");
-			Assert.Equal(0, Selected());
+			Assert.Equal("RRrr", Column(0).Substring(5, 2) + Column(8).Substring(9) + Column(9).Substring(9));
 			p.Execute("wait 0.6");
-			Assert.True(Selected() >= 2);
+			Assert.Equal("rrRR", Column(0).Substring(5, 2) + Column(8).Substring(9) + Column(9).Substring(9));
 			p.Execute("wait 1.1");
 			Assert.Equal(0, Selected());
 		}
@@ -291,15 +307,7 @@ namespace Tests
 		public void NoGroupLeftSweepsTheBoardThenEndsTheLevel()
 		{
 			GamePlayer p = Game();
-			PaintNoGroups();
-			for (int x = 0; x < 10; x++) {
-				Paint(x, 0, BunType.Red);
-				Paint(x, 1, BunType.Red);
-			}
-			p.Execute("tap 0 0");
-			p.Execute("wait 0.2");
-			p.Execute("tap 0 0");
-			Until(p, () => LoadingController.gameStatus.playStatus == PlayStatus.Next);
+			PopTheLastGroupOfLevelOne(p);
 			Until(p, () => Column(0) + Column(5) + Column(9) == new string('.', 30), 3f);
 			Assert.Equal("1000", Text("Label-Target"));
 			Until(p, () => Text("Label-Target") == "3000", 2f);
@@ -366,6 +374,14 @@ namespace Tests
 			p.Execute("send GameLevel OnPopupMenuHided");
 			Assert.Equal(PlayStatus.Play, LoadingController.gameStatus.playStatus);
 			Assert.True(GameObject.Find("Camera-UIRoot3D-Front").GetComponent<Camera>().enabled);
+
+			PopTheLastGroupOfLevelOne(p);
+			p.Execute("key Escape");
+			p.Execute("send GameLevel OnPopupMenuHided");
+			p.Execute("wait 8");
+			Assert.Equal("2", Text("Label-Level"));
+			Assert.Equal(PlayStatus.Play, LoadingController.gameStatus.playStatus);
+			Assert.Null(GameObject.Find("Panel-GameOver"));
 		}
 
 		[Fact]
