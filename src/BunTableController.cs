@@ -294,7 +294,7 @@ public class BunTableController : MonoBehaviour
         }
 
 		LoadingController.lastMoveTime2 += Time.deltaTime;
-		if (LoadingController.runingBunCount == 0 && LoadingController.lastMoveTime2 >= Const.TimeShowTIpsOfDie) {
+		if (LoadingController.runningBunCount == 0 && LoadingController.lastMoveTime2 >= Const.TimeShowTipsOfDie) {
             CheckOver();
             LoadingController.lastMoveTime2 = -1.0f;
         }
@@ -580,7 +580,7 @@ public class BunTableController : MonoBehaviour
 	public void OnBunHit(SpriteBun bun) {
 		// Taps count only while playing and while no bun is still moving. This stops a pop from
 		// starting on a grid that is still settling.
-		if (LoadingController.gameStatus.playStatus == PlayStatus.Play && LoadingController.runingBunCount == 0) {
+		if (LoadingController.gameStatus.playStatus == PlayStatus.Play && LoadingController.runningBunCount == 0) {
 			GridCell clickCell = GetGridCellByXY(bun.Col, bun.Row);
 			
 			// A tap inside the group that is already selected pops it. Any other tap selects the
@@ -609,11 +609,11 @@ public class BunTableController : MonoBehaviour
 	}
 	
 	public void SelectGroup(GridCell cell) {
-		List<GridCell> goupCells = gameLogic.GetHitCellGroup(cell);
+		List<GridCell> groupCells = gameLogic.GetHitCellGroup(cell);
 		// ClearGroup runs before lastGroup is replaced, so the faces of the old selection go back
 		// to normal first.
 		ClearGroup();
-		lastGroup = goupCells;
+		lastGroup = groupCells;
 		// A group of one or no cells is never kept as a selection. It is cleared, so lastGroup
 		// holds either an empty list or a group of two or more.
 		if (lastGroup == null || lastGroup.Count < 2) {
@@ -987,7 +987,7 @@ public class BunTableController : MonoBehaviour
 		}
 	}
 	 
-	public GameObject GetParticalByBunType(SpriteBun bun) {
+	public GameObject GetParticleByBunType(SpriteBun bun) {
 	    switch (bun.Type.Set) {
         case BunType.Blue:
             return effectTypeBlue;
@@ -1012,7 +1012,7 @@ public class BunTableController : MonoBehaviour
 	/// fall that starts movement keeps the flag set for the next frame.
 	/// </summary>
 	public void CheckTable() {
-        int x = LoadingController.runingBunCount;
+        int x = LoadingController.runningBunCount;
         if (x > 0) {
             isDirty = true;
         }
@@ -1020,8 +1020,8 @@ public class BunTableController : MonoBehaviour
 			Debug.Log("Check Fall");
             CheckTableBunFall(); 
         }
-        // Read again because CheckTableBunFall can change runingBunCount.
-        x = LoadingController.runingBunCount;
+        // Read again because CheckTableBunFall can change runningBunCount.
+        x = LoadingController.runningBunCount;
         if (x == 0 && isDirty) {
 			Debug.Log("Check Left");
             CheckTableBunLeft();

@@ -62,13 +62,13 @@ internal static class Const
     public static float TimeMoveToDelay = 0.1f;                         //游戏新泡泡生成延迟
     public static float TimePushMove = 1.0f;                            //道具生成后禁止点击时间 动画展示其功能
     public static float TimeShowTips = 3.0f;                            //闲时提示功能时间
-    public static float TimeShowTIpsOfDie = 1.2f;                       //死局出现后经过多久提示 再产生道具
-    public static float TimeEffectDestoryDelay = 1f;                    //泡泡爆破时间
+    public static float TimeShowTipsOfDie = 1.2f;                       //死局出现后经过多久提示 再产生道具
+    public static float TimeEffectDestroyDelay = 1f;                    //泡泡爆破时间
     public static float TimeHidden = 0.6f;                              //杀手爆破界面抖动时间 相关新水杨动画
     
 
     public static string FILE_LEVEL_STAR_DATA_NAME = "Level_Star_Data_UI_OK";
-    public static string FILE_LEVEL_FISRT_COIN = "File_Level_First_Coin";
+    public static string FILE_LEVEL_FIRST_COIN = "File_Level_First_Coin";
 
     /// <summary>
     /// A shared mutable list. InitTableBunTypes copies it and drops one entry, so its length sets

@@ -11,11 +11,11 @@ public class DialogDailyRewardScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int dayilyCoinReward = dbo.DadilyCoinReward ();
+		int dailyCoinReward = dbo.DailyCoinReward ();
 
-		if (dayilyCoinReward > 0) {
+		if (dailyCoinReward > 0) {
 			gameObject.GetComponent<Animation>().Play ("ShowDialogs");
-			transform.Find("CoinNumber").GetComponent<UILabel>().text = string.Empty + dayilyCoinReward;
+			transform.Find("CoinNumber").GetComponent<UILabel>().text = string.Empty + dailyCoinReward;
 		}
 	}
 

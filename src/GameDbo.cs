@@ -96,7 +96,7 @@ public class GameDbo {
     ///  获得游戏中可用的工具
     /// </summary>
     /// <returns></returns>
-    public ArrayList GeTemptTool()
+    public ArrayList GetTempTool()
     {
         // The list holds only temp tools whose stored count is above zero, in the enumeration
         // order of EffectSetTemp.
@@ -277,7 +277,7 @@ public class GameDbo {
     /// The return is the coins paid today, or -1 when nothing is shown; the first run pays 10 coins
     /// yet still returns -1.
     /// </summary>
-    public int DadilyCoinReward()
+    public int DailyCoinReward()
     {
         //get last login day timer
         string lastUseGameDay = PlayerPrefs.GetString(KEY_LAST_USE_DAY,string.Empty);
@@ -344,7 +344,7 @@ public class GameDbo {
     }
 
     /// <summary>
-    /// This shares KEY_LAST_USE_DAY and KEY_COMBO_DAYS with DadilyCoinReward, so calling both on
+    /// This shares KEY_LAST_USE_DAY and KEY_COMBO_DAYS with DailyCoinReward, so calling both on
     /// the same login lets the first one consume the day; the second then sees days == 0.
     /// </summary>
     public int ComboDays()

@@ -110,12 +110,12 @@ public class GameLevelController : MonoBehaviour
         {
             if (goBtnMenu != null)
             {
-                SyvolinHelper.CallAnimationOnClickWihtUIButton("Button_ShowMenu");
+                SyvolinHelper.CallAnimationOnClickWithUIButton("Button_ShowMenu");
             }
         }
         else if (Input.GetKeyDown(KeyCode.Escape))
         {
-            SyvolinHelper.CallAnimationOnClickWihtUIButton("Button_ShowMenu");
+            SyvolinHelper.CallAnimationOnClickWithUIButton("Button_ShowMenu");
         }
         if (shadeBackGround.enabled)
         {
@@ -149,7 +149,7 @@ public class GameLevelController : MonoBehaviour
         // after the table starts.
         LoadingController.stepBuyCount = Const.BUY_STEP_COUNT;
 		
-		LoadingController.runingBunCount = 0;
+		LoadingController.runningBunCount = 0;
 		LoadingController.curRowIndex=0;
 		
 		
@@ -289,7 +289,7 @@ public class GameLevelController : MonoBehaviour
     }
     public void OnCoinNeed()
     {
-        SyvolinHelper.CallAnimationOnClickWihtUIButton("Button_AddCoin");
+        SyvolinHelper.CallAnimationOnClickWithUIButton("Button_AddCoin");
     }
 
 
@@ -318,7 +318,7 @@ public class GameLevelController : MonoBehaviour
 
 
             panelGameOver.SetActive(true);
-            SyvolinHelper.CallAnimationOnClickWihtUIButton("Button-GameOver_Show");
+            SyvolinHelper.CallAnimationOnClickWithUIButton("Button-GameOver_Show");
 
             // The game is the Classic mode, so its total goes on the Classic board.
             SyvolinLocalLeaderboard board = new SyvolinLocalLeaderboard(Const.FILE_LEADERBOARD_CLASSIC);

@@ -102,10 +102,10 @@ public class LabelLogic : MonoBehaviour {
 	
 	void OnShowing()
 	{
-		float elsseTime = (Time.time-fadeStartTime);
+		float elapsedTime = (Time.time-fadeStartTime);
 		// fadeDurTime is in seconds of Time.time; with the default 0 the fade begins on the frame
 		// after showing.
-		if ( elsseTime > fadeDurTime)
+		if ( elapsedTime > fadeDurTime)
 		{
 			State = LabelState.Fade;	
 		}

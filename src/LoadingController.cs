@@ -12,7 +12,7 @@ public class LoadingController : MonoBehaviour {
 	public static ulong targetScore = 0;
 	public static int popstarNum = 0; // 可消除图片数量
 	public static int pointsLastTime = 0;
-	public static int runingBunCount = 0; // 动态数量
+	public static int runningBunCount = 0; // 动态数量
 	
 	public static int maxRowIndex = 0;
 	public static int curRowIndex = 0;
@@ -29,7 +29,7 @@ public class LoadingController : MonoBehaviour {
 	public static int currentGameStopCount = 0;
 	public static int currentGameStageClearCount = 0;
 	public static float durationGameTime = 0; // 规定时间用时
-	public static Vector3 normalScreenPostion = new Vector3 (0,0,0);
+	public static Vector3 normalScreenPosition = new Vector3 (0,0,0);
 
 	public static int currentCoinBuyUse = 0;
 	public static int currentLevelPager = 1;

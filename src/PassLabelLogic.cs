@@ -17,8 +17,8 @@ public class PassLabelLogic : MonoBehaviour {
 	
 	CheerState state;
 	
-	Vector3 orginalPos;
-	Vector3 orginalScale;
+	Vector3 originalPos;
+	Vector3 originalScale;
 	
 	
 	public CheerState State {
@@ -76,8 +76,8 @@ public class PassLabelLogic : MonoBehaviour {
 		
 		// Saved so DestroyPassLabel can put the label back where it began, ready for the next
 		// flight.
-		orginalPos = gameObject.transform.position;
-		orginalScale = gameObject.transform.localScale;
+		originalPos = gameObject.transform.position;
+		originalScale = gameObject.transform.localScale;
 		gameObject.SetActive(false);	
 	}
 	
@@ -85,8 +85,8 @@ public class PassLabelLogic : MonoBehaviour {
 	{
 		Debug.Log ("OnDestroy");
 		State = CheerState.Waite;
-		gameObject.transform.position = orginalPos;
-		gameObject.transform.localScale = orginalScale;
+		gameObject.transform.position = originalPos;
+		gameObject.transform.localScale = originalScale;
 		gameObject.SetActive(false);	
 	}
 	

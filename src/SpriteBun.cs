@@ -89,7 +89,7 @@ public class SpriteBun : MonoBehaviour {
 			return bunStatus;
 			
 		}
-		// Keeps LoadingController.runingBunCount equal to the number of tiles that are busy.
+		// Keeps LoadingController.runningBunCount equal to the number of tiles that are busy.
 		// Leaving Yes adds one, and entering Yes subtracts one unless the tile comes from Born or
 		// Yes. A newborn tile therefore reaching Yes changes nothing.
 		set {
@@ -97,10 +97,10 @@ public class SpriteBun : MonoBehaviour {
 			 bunStatus=value;
 			 BunStatus newstatus=this.Status;
 			 if(oldstatus==BunStatus.Yes&&newstatus!=BunStatus.Yes){
-				LoadingController.runingBunCount++;
+				LoadingController.runningBunCount++;
 			 }
 			 if(oldstatus!=BunStatus.Born&&oldstatus!=BunStatus.Yes&&newstatus==BunStatus.Yes){
-				LoadingController.runingBunCount--;
+				LoadingController.runningBunCount--;
 			 }
 		}
 	}
@@ -625,14 +625,14 @@ public class SpriteBun : MonoBehaviour {
 		
 		explosionOffset+=new Vector3(0,0,-5);
 		
-		GameObject explosionPrefabOrigin = BunTableController.Instance.GetParticalByBunType(this);
+		GameObject explosionPrefabOrigin = BunTableController.Instance.GetParticleByBunType(this);
 		if(explosionPrefabOrigin!=null){
 		GameObject explosionPrefabCome = (GameObject)Instantiate(explosionPrefabOrigin);
 		explosionPrefabCome.transform.position = bun.transform.position;
 		explosionPrefabCome.transform.position+=explosionOffset;
 		explosionPrefabCome.transform.localScale =explosionScale;
 		explosionPrefabCome.SetActive(true);
-		Destroy(explosionPrefabCome,Const.TimeEffectDestoryDelay);
+		Destroy(explosionPrefabCome,Const.TimeEffectDestroyDelay);
 		}
 		
 				

@@ -56,7 +56,7 @@ public sealed class SyvolinHelper : object
 		return ScreenAspectRatio.AR_Unknown;
 	}
 
-	public static void CallAnimationOnClickWihtUIButton (string buttonName)
+	public static void CallAnimationOnClickWithUIButton (string buttonName)
 	{
 		GameObject obj = GameObject.Find (buttonName);
 		if (null != obj) {

@@ -47,7 +47,7 @@ namespace Tests
 
 			p.Execute("wait 3");
 			Assert.Equal(PlayStatus.Play, LoadingController.gameStatus.playStatus);
-			Assert.Equal(0, LoadingController.runingBunCount);
+			Assert.Equal(0, LoadingController.runningBunCount);
 			// Popped tiles turn empty for good; falls only move them up their columns.
 			foreach (SpriteBun bun in swept) {
 				Assert.Equal(BunType.Empty, bun.Type.Set);

@@ -100,7 +100,7 @@ namespace Tests
 			AssertSettledAt(3, 5, BunType.Yellow);
 			AssertSettledAt(3, 3, BunType.Blue);
 			Assert.Equal(BunType.Empty, At(3, 9));
-			Assert.Equal(0, LoadingController.runingBunCount);
+			Assert.Equal(0, LoadingController.runningBunCount);
 		}
 
 		[Fact]
@@ -121,7 +121,7 @@ namespace Tests
 				AssertSettledAt(4, y, right[y]);
 				Assert.Equal(BunType.Empty, At(9, y));
 			}
-			Assert.Equal(0, LoadingController.runingBunCount);
+			Assert.Equal(0, LoadingController.runningBunCount);
 		}
 
 		// No group left.

@@ -70,7 +70,7 @@ namespace Tests
 		public void DailyRewardOnFirstRunPaysTenButReturnsMinusOne()
 		{
 			Fresh.Engine();
-			Assert.Equal(-1, new GameDbo().DadilyCoinReward());
+			Assert.Equal(-1, new GameDbo().DailyCoinReward());
 			Assert.Equal(10, new GameDbo().CoinNum());
 		}
 
@@ -79,7 +79,7 @@ namespace Tests
 		{
 			Fresh.Engine();
 			LastLogin(DateTime.Now, 3);
-			Assert.Equal(-1, new GameDbo().DadilyCoinReward());
+			Assert.Equal(-1, new GameDbo().DailyCoinReward());
 			Assert.Equal(0, new GameDbo().CoinNum());
 		}
 
@@ -88,7 +88,7 @@ namespace Tests
 		{
 			Fresh.Engine();
 			LastLogin(DateTime.Now.AddHours(-25), 5);
-			Assert.Equal(10, new GameDbo().DadilyCoinReward());
+			Assert.Equal(10, new GameDbo().DailyCoinReward());
 			Assert.Equal(10, new GameDbo().CoinNum());
 			Assert.Equal(6, PlayerPrefs.GetInt("combo_day", 0));
 		}
@@ -98,7 +98,7 @@ namespace Tests
 		{
 			Fresh.Engine();
 			LastLogin(DateTime.Now.AddHours(-25), 6);
-			Assert.Equal(20, new GameDbo().DadilyCoinReward());
+			Assert.Equal(20, new GameDbo().DailyCoinReward());
 			Assert.Equal(20, new GameDbo().CoinNum());
 		}
 
@@ -107,7 +107,7 @@ namespace Tests
 		{
 			Fresh.Engine();
 			LastLogin(DateTime.Now.AddDays(-3), 8);
-			Assert.Equal(10, new GameDbo().DadilyCoinReward());
+			Assert.Equal(10, new GameDbo().DailyCoinReward());
 			Assert.Equal(10, new GameDbo().CoinNum());
 			Assert.Equal(1, PlayerPrefs.GetInt("combo_day", 0));
 		}
