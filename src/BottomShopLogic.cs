@@ -69,11 +69,11 @@ public class BottomShopLogic : MonoBehaviour {
 			// With fewer coins than the price, the add button is hidden and the buy-coin button
 			// shown instead; the two are never active together.
 			if(dbo.CoinNum()<GameDbo.PRICE_TOOL_BOMB){
-				Add1.transform.gameObject.SetActive(false);
+				Add1.SetActive(false);
 				BuyCoin1.SetActive(true);
 			}
 			else if(dbo.CoinNum()>=GameDbo.PRICE_TOOL_BOMB) {
-				Add1.transform.gameObject.SetActive(true);
+				Add1.SetActive(true);
 				Add1.GetComponent<UIButtonPlayAnimation>().transform.gameObject.SetActive(true);
 				BuyCoin1.SetActive(false);
 			}			
@@ -82,11 +82,11 @@ public class BottomShopLogic : MonoBehaviour {
 		if(currentLevel>1){
 			Lock2.spriteName = "shop_add";
 			if(dbo.CoinNum()<GameDbo.PRICE_TOOL_THUNDER){
-				Add2.transform.gameObject.SetActive(false);
+				Add2.SetActive(false);
 				BuyCoin2.SetActive(true);
 			}
 			else if(dbo.CoinNum()>=GameDbo.PRICE_TOOL_THUNDER) {
-				Add2.transform.gameObject.SetActive(true);
+				Add2.SetActive(true);
 				Add2.GetComponent<UIButtonPlayAnimation>().transform.gameObject.SetActive(true);
 				BuyCoin2.SetActive(false);
 			}		
@@ -95,12 +95,12 @@ public class BottomShopLogic : MonoBehaviour {
 		if(currentLevel>2){
 			Lock3.spriteName = "shop_add";
 			if(dbo.CoinNum()<GameDbo.PRICE_TOOL_BALLOON){
-				Add3.transform.gameObject.SetActive(false);
+				Add3.SetActive(false);
 				BuyCoin3.SetActive(true);
 			}
 			else if(dbo.CoinNum()>=GameDbo.PRICE_TOOL_BALLOON) {
 				Add3.GetComponent<UIButtonPlayAnimation>().transform.gameObject.SetActive(true);
-				Add3.transform.gameObject.SetActive(true);
+				Add3.SetActive(true);
 				BuyCoin3.SetActive(false);
 			}		
 		}
@@ -108,12 +108,12 @@ public class BottomShopLogic : MonoBehaviour {
 		if(currentLevel>3){
 			Lock4.spriteName = "shop_add";
 			if(dbo.CoinNum()<GameDbo.PRICE_TOOL_BULLDOZER){
-				Add4.transform.gameObject.SetActive(false);
+				Add4.SetActive(false);
 				BuyCoin4.SetActive(true);
 			}
 			else if(dbo.CoinNum()>=GameDbo.PRICE_TOOL_BULLDOZER) {
 				Add4.GetComponent<UIButtonPlayAnimation>().transform.gameObject.SetActive(true);
-				Add4.transform.gameObject.SetActive(true);
+				Add4.SetActive(true);
 				BuyCoin4.SetActive(false);
 			}		
 		}

@@ -108,7 +108,7 @@ public class BunIconController : MonoBehaviour
 				if (imageType == 0) {
 						// Bun faces are named by letter: type 0 gives "bun-A", type 2 gives
 						// "bun-C".
-						spriteFace.spriteName = "bun-" + (char)((int)'A' + bunType);
+						spriteFace.spriteName = "bun-" + (char)('A' + bunType);
 						// Each bun type maps to a fixed expression index; 9 and anything unknown
 						// use 5.
 						switch (t) {
@@ -201,7 +201,7 @@ public class BunIconController : MonoBehaviour
 						spriteExpr = (UISprite)gameObject.transform.Find ("SpriteExp").GetComponent ("UISprite");
 				}
 		// Expression 3 gives "expression-D-0".
-		spriteExpr.spriteName = "expression-" + (char)((int)'A' + t) + "-0";
+		spriteExpr.spriteName = "expression-" + (char)('A' + t) + "-0";
 	}
 
 }

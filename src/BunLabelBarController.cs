@@ -61,12 +61,12 @@ public class BunLabelBarController : MonoBehaviour
 			go.transform.parent = this.gameObject.transform;
 			go.transform.localPosition = new Vector3 (pos2.x + 89f, pos2.y + 46f, this.gameObject.transform.position.z);
 			go.transform.localRotation = Quaternion.identity;
-			go.gameObject.transform.localScale = new Vector3 (40, 40, 1);
+			go.transform.localScale = new Vector3 (40, 40, 1);
 			UILabel label = (UILabel)go.GetComponent ("UILabel");
 			label.text = "+" + score;
 			iTweenExtensions.Init (go);
 			// Clears tweens left over from the label's previous use before new ones start.
-			iTween.Stop (go.gameObject);
+			iTween.Stop (go);
 			float delay = 0f;
 			float time = 1f;
 			float time2 = 10f;
@@ -76,7 +76,7 @@ public class BunLabelBarController : MonoBehaviour
 			iTweenExtensions.MoveTo (go, TargetObject.transform.position, time, delay, EaseType.easeInOutSine);
 			iTweenExtensions.ScaleTo (go, new Vector3 (0f, 0f, 0f), time2, delay);
 			// Score is added only when the label lands, after the flight time, not when it spawns.
-			StartCoroutine (DestroyLabel (go.gameObject, time, score));
+			StartCoroutine (DestroyLabel (go, time, score));
 	}
 	
 
@@ -132,7 +132,7 @@ public class BunLabelBarController : MonoBehaviour
         go.transform.parent = this.gameObject.transform;
         go.transform.localPosition = new Vector3(pos2.x + 89f, pos2.y + 46f, this.gameObject.transform.position.z);
         go.transform.localRotation = Quaternion.identity;
-        go.gameObject.transform.localScale = new Vector3(1, 1, 1);
+        go.transform.localScale = new Vector3(1, 1, 1);
         go.SetActive(true);
         
 

@@ -538,8 +538,8 @@ public class BunTableController : MonoBehaviour
 
 	// game logic
 	public void CheckOver() {
-		List<GridCell> islink = gameLogic.TipsShow();
-		if (islink.Count == 0) {
+		List<GridCell> group = gameLogic.TipsShow();
+		if (group.Count == 0) {
 			LoadingController.lastMoveTime = -1.0f;
 			CheckDiedAndFinalPop();
 		}
@@ -645,11 +645,11 @@ public class BunTableController : MonoBehaviour
             // Score preview for the selected group: the sum of (2i+1)*5 over the group. A group of
             // 3 gives 5 + 15 + 25 = 45, which is 5 * n². ulong keeps large groups from
             // overflowing.
-            ulong pkLabel = 0;
+            ulong groupScore = 0;
             for (int i = 0; i < lastGroup.Count; i++) {
-                pkLabel += (ulong)((2 * i + 1) * 5);
+                groupScore += (ulong)((2 * i + 1) * 5);
             }
-            UserDataController.Instance.OneTouchPoints(pkLabel, lastGroup.Count);
+            UserDataController.Instance.OneTouchPoints(groupScore, lastGroup.Count);
 		}
 	}
 	
@@ -774,19 +774,19 @@ public class BunTableController : MonoBehaviour
 	            columnTimeCounter += t;
 	
 	            SpriteBun from = gameLogic.GameGrid[i,j].Bun;
-	            SpriteBun moto = gameLogic.GameGrid[i, j - Const.REAL_ROWS_COUNT].Bun;
+	            SpriteBun to = gameLogic.GameGrid[i, j - Const.REAL_ROWS_COUNT].Bun;
 	            
-	            from.TargetPosition = moto.transform.position;
-	            moto.TargetPosition = from.transform.position;
+	            from.TargetPosition = to.transform.position;
+	            to.TargetPosition = from.transform.position;
 	            // Both targets are moved down 150 units to undo the raise that StartGameTable
 	            // applied to every bun.
 	            from.TargetPosition -= new Vector3(0, 150, 0);
-	            moto.TargetPosition -= new Vector3(0, 150, 0);
+	            to.TargetPosition -= new Vector3(0, 150, 0);
 	            
 	            from.MoveToPosition(from, from.TargetPosition, BunStatus.Yes, iTween.EaseType.linear, 0.2f, columnTimeCounter);
-				moto.transform.position = moto.TargetPosition;
+				to.transform.position = to.TargetPosition;
 	
-	            gameLogic.ExchangeBunData(from, moto);
+	            gameLogic.ExchangeBunData(from, to);
 	        }
 	        if (columnTimeCounter > TotalUseTime) {
 	            TotalUseTime = columnTimeCounter;

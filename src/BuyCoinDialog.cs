@@ -78,7 +78,6 @@ public class BuyCoinDialog : MonoBehaviour
     public void OnBuyCoin()
     {
 
-        Animation ani = panelBuyCoin.GetComponent<Animation>();
         LoadingController.gameStatus.playStatus = PlayStatus.Pause;
     }
 }

@@ -124,13 +124,11 @@ public class BuyCoinDialogGame : MonoBehaviour
     {
         LoadingController.gameStatus.playStatus = PlayStatus.Failed;
 
-        Animation ani = panelBuyCoin.GetComponent<Animation>();
         panelBuyBomb.transform.localPosition = new Vector3(0, 2500, 831);
     }
     public void OnBuyCoin()
     {
 
-        Animation ani = panelBuyCoin.GetComponent<Animation>();
         LoadingController.gameStatus.playStatus = PlayStatus.Pause;
     }
 

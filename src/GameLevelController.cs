@@ -72,9 +72,7 @@ public class GameLevelController : MonoBehaviour
             return;
         }
         instance = this;
-        // The loop bound must match the gsItems length of 7; a longer array would leave its extra
-        // entries unsized.
-        for (int i = 0; i < 7; i ++ )
+        for (int i = 0; i < gsItems.Length; i ++ )
         {
             // Grid width is the screen width minus a border on each side, split over the columns;
             // with 640, 5 and 10 columns that is 630 / 10 = 63.
@@ -188,8 +186,8 @@ public class GameLevelController : MonoBehaviour
     /// </summary>
     public void ShowNextLevel()
     {
-        GameObject PanelTarget = GameObject.Find("Panel-Target").gameObject;
-        Animation ani = PanelTarget.GetComponent<Animation>();
+        GameObject panelTarget = GameObject.Find("Panel-Target");
+        Animation ani = panelTarget.GetComponent<Animation>();
         ani.Play("ShowTargetBar");
 		// The score at level start is saved so a paid continue can roll totalScore back to it.
 		LoadingController.beforeLevelTotal = LoadingController.gameStatus.totalScore;
@@ -217,7 +215,7 @@ public class GameLevelController : MonoBehaviour
         // Each call awards 1 coin, so every level start and every Start both pay.
         dbo.AddCoin(1);
         // The target grows by 2000 per level: level index 0 needs 1000 and index 2 needs 5000.
-        LoadingController.targetScore = (ulong)(1000 + (LoadingController.gameStatus.currentLevel+1 - 1) * 2000);
+        LoadingController.targetScore = (ulong)(1000 + LoadingController.gameStatus.currentLevel * 2000);
         // currentLevel is zero-based, so the label shows it plus 1.
         targetLevel.text ="" + (LoadingController.gameStatus.currentLevel  + 1);
         targetScore.text = "" + LoadingController.targetScore;
@@ -332,49 +330,40 @@ public class GameLevelController : MonoBehaviour
     {
         // 60 and 0 are the defaults kept for ratios without their own case, so those screens leave
         // the game cameras at z 0.
-        float v = 60F;
+        float cameraFOV = 60F;
 
-        float c = 0f;
+        float cameraZ = 0f;
         ScreenAspectRatio ratio = SyvolinHelper.GetScreenAspectRatio();
-        string info;
         switch (ratio)
         {
             case ScreenAspectRatio.AR_16_10_1920x1200:
-                info = "Android 16:10 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
-                v = 63.25F;
-                c = -30.6f;
+                cameraFOV = 63.25F;
+                cameraZ = -30.6f;
 
                 break;
             case ScreenAspectRatio.AR_16_9_1024x600:
-                info = "Android 1024x600 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
-                v = 66.5f;
-                c = -62f;
+                cameraFOV = 66.5f;
+                cameraZ = -62f;
                 break;
             case ScreenAspectRatio.AR_16_9_854x480_960x540_1280x720_1920x1080_1024x576:
-                info = "Android 16:9 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
-                v = 68.8F;
-                c = -84f;
+                cameraFOV = 68.8F;
+                cameraZ = -84f;
 
                 break;
             case ScreenAspectRatio.AR_3_2_480x320_960x640:
-                info = "Android 3:2 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
                 break;
             case ScreenAspectRatio.AR_4_3_640x480_1024x768:
-                info = "Android 4:3 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
                 break;
             case ScreenAspectRatio.AR_5_4_1280x1024:
-                info = "Android 5:4 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
                 break;
             case ScreenAspectRatio.AR_5_3_800x480:
                 
-                info = "Android 5:3 W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
-                v = 65.4f;
-                c = -84f + 32f;
+                cameraFOV = 65.4f;
+                cameraZ = -84f + 32f;
 
                 break;
             case ScreenAspectRatio.AR_Unknown:
             default:
-                info = "Android Unknown W=" + Screen.width.ToString() + " H=" + Screen.height.ToString();
                 break;
         }
 
@@ -386,11 +375,11 @@ public class GameLevelController : MonoBehaviour
             if (cam.name.Equals("Camera-Game-3D")|| cam.name.Equals("Camera-Game-Front"))
             {
                 Vector3 pos = cam.transform.position;
-                cam.transform.position = new Vector3(pos.x, pos.y, c);
+                cam.transform.position = new Vector3(pos.x, pos.y, cameraZ);
             }
             else
             {
-                cam.fieldOfView = v;
+                cam.fieldOfView = cameraFOV;
             }
 
 

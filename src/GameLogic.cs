@@ -230,13 +230,12 @@ public class GameLogic
 		me.TargetPosition = CellPos[to.Col, to.Row];
 		to.TargetPosition = CellPos[me.Col, me.Row];
 
-		SpriteBun tempBun = to;
 		GameGrid[to.Col, to.Row].Bun = me;
 		// The cell's Type is copied from the bun that now sits in it, so the grid Type follows the
 		// bun.
 		GameGrid[to.Col, to.Row].Type = me.Type;
-		GameGrid[me.Col, me.Row].Bun = tempBun;
-		GameGrid[me.Col, me.Row].Type = tempBun.Type;
+		GameGrid[me.Col, me.Row].Bun = to;
+		GameGrid[me.Col, me.Row].Type = to.Type;
 
         // to's old coordinates are saved here because the next two lines overwrite to.Col and
         // to.Row with me's, which me still holds. me then takes the saved pair.
@@ -255,7 +254,7 @@ public class GameLogic
 		// For each column, scans from the top down for the first cell that is not Empty, Wall or
 		// Grass, and returns one more than the highest such row. Example: the topmost such piece
 		// at row 14 gives 15; a board with none gives 1.
-		int maxY = 0; int maxX = 0;
+		int maxY = 0;
 		for (int i = 0; i < curSize.columns; i++)
 		{
 			for (int j = curSize.rows - 1; j >= 0; j--)
@@ -277,7 +276,6 @@ public class GameLogic
 				if (maxY < j)
 				{
 					maxY = j;
-					maxX = i;
 					break;
 				}
 			}
@@ -806,8 +804,6 @@ public class GameLogic
 		// more. The list returned is the shared CellGroup, so the next GetCellGroup call clears
 		// it.
 		List<GridCell> temp = new List<GridCell>();
-		int minY = LoadingController.curRowIndex;
-		int maxY = minY + Const.SCREEN_ROWS_COUNT;
 		CellChecked.Clear();
 		for (int i = 0; i < Const.REAL_COLS_COUNT; i++)
 		{
@@ -835,8 +831,6 @@ public class GameLogic
 	public List<GridCell> TipsShow2(int x,int y)
 	{
 		List<GridCell> temp = new List<GridCell>();
-		int minY = LoadingController.curRowIndex;
-		int maxY = minY + Const.SCREEN_ROWS_COUNT;
 		CellChecked.Clear();
 		temp.Clear();
 		GridCell cell = GridCells[x, y];

@@ -73,7 +73,6 @@ public class GoodTipLogic : MonoBehaviour {
 	
 	void OnFlyState()
 	{
-		Vector3 oldPos = gameObject.transform.position;
 		iTweenExtensions.PunchScale(gameObject, gameObject.transform.localScale*1.2f, 1f, 0.0f); 
 		// Update has no case for Showing, so the tip stays shown until DestroyGoodLabel hides it.
 		State = GoodState.Showing;

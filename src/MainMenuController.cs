@@ -132,7 +132,7 @@ public class MainMenuController : MonoBehaviour {
 		// set to "false" so it never runs again.
 		if ( PlayerPrefs.GetString("install","true").Equals("true"))
 		{
-			GameDbo db = new GameDbo();
+			new GameDbo();
 			PlayerPrefs.SetString("install","false");
 		}
 		

@@ -38,7 +38,6 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour {
 						// The camera's culling mask is the layer mask, so only layers that camera
 						// renders can be hit.
 						if (Physics.Raycast(ray, out hit, Camera.allCameras[i].farClipPlane, Camera.allCameras[i].cullingMask)) {
-							Vector2 pos = Input.touches[0].position;
 							// Objects without an OnBunTouched handler are skipped without error.
 							hit.transform.gameObject.SendMessage("OnBunTouched", touchParam, SendMessageOptions.DontRequireReceiver);
 						}
@@ -54,7 +53,6 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour {
 					RaycastHit hit = new RaycastHit();
 					Ray ray = Camera.allCameras[i].ScreenPointToRay(Input.mousePosition);
 					if (Physics.Raycast(ray, out hit, Camera.allCameras[i].farClipPlane, Camera.allCameras[i].cullingMask)) {
-						Vector2 pos = Input.mousePosition;
 						hit.transform.gameObject.SendMessage("OnBunTouched", touchParam, SendMessageOptions.DontRequireReceiver);
 					}
 					i--;

@@ -95,11 +95,10 @@ public class SpriteBun : MonoBehaviour {
 		set {
 			 BunStatus oldstatus=this.Status;
 			 bunStatus=value;
-			 BunStatus newstatus=this.Status;
-			 if(oldstatus==BunStatus.Yes&&newstatus!=BunStatus.Yes){
+			 if(oldstatus==BunStatus.Yes&&value!=BunStatus.Yes){
 				LoadingController.runningBunCount++;
 			 }
-			 if(oldstatus!=BunStatus.Born&&oldstatus!=BunStatus.Yes&&newstatus==BunStatus.Yes){
+			 if(oldstatus!=BunStatus.Born&&oldstatus!=BunStatus.Yes&&value==BunStatus.Yes){
 				LoadingController.runningBunCount--;
 			 }
 		}
@@ -276,7 +275,6 @@ public class SpriteBun : MonoBehaviour {
 		// Half the distance between two neighbouring columns, used as an offset for the second
 		// ball.
 		float mPos=Mathf.Abs((mPos1-mPos2)/2);
-		Vector3 mRaw1=new Vector3(-mPos,mPos,-5);
 		Vector3 mRaw2=new Vector3(mPos,mPos,-5);
 		Vector3 mScale=new Vector3(20,20,20);
 
@@ -375,9 +373,9 @@ public class SpriteBun : MonoBehaviour {
 			explosionOffset+=new Vector3(0,0,-5);
 			explosionScale=new Vector3(4,4,4);
 
-			string colors = "Explosion_Snow";
+			string effectName = "Explosion_Snow";
 
-			GameObject explosionPrefabOrigin = Resources.Load(colors) as GameObject;
+			GameObject explosionPrefabOrigin = Resources.Load(effectName) as GameObject;
 			GameObject explosionPrefabCome = (GameObject)Instantiate(explosionPrefabOrigin);
 			explosionPrefabCome.transform.position = transform.position;
 			explosionPrefabCome.transform.position+=explosionOffset;
@@ -422,9 +420,9 @@ public class SpriteBun : MonoBehaviour {
 			explosionOffset+=new Vector3(0,0,-5);
 			explosionScale=new Vector3(4,4,4);
 			
-			string colors = "Explosion_Snow";
+			string effectName = "Explosion_Snow";
 			
-			GameObject explosionPrefabOrigin = Resources.Load(colors) as GameObject;
+			GameObject explosionPrefabOrigin = Resources.Load(effectName) as GameObject;
 			GameObject explosionPrefabCome = (GameObject)Instantiate(explosionPrefabOrigin);
 			explosionPrefabCome.transform.position = transform.position;
 			explosionPrefabCome.transform.position+=explosionOffset;
@@ -536,10 +534,10 @@ public class SpriteBun : MonoBehaviour {
         ht.Add("LoopType", iTween.LoopType.none);
         ht.Add("EaseType", iType);
             ht.Add("OnComplete", "OnFallMoveCompleted");
-        ht.Add("OnCompleteTarget", (GameObject)gameObject);
-        ht.Add("OnCompleteParams", (GameObject)me.transform.gameObject);
+        ht.Add("OnCompleteTarget", gameObject);
+        ht.Add("OnCompleteParams", me.gameObject);
         ht.Add("path", posArray);
-        iTween.MoveTo(me.transform.gameObject, ht);
+        iTween.MoveTo(me.gameObject, ht);
 
     }
     
@@ -574,11 +572,11 @@ public class SpriteBun : MonoBehaviour {
 			ht.Add ("OnComplete", "MoveOnCompleted");
 			break;
 		}
-		ht.Add ("OnCompleteTarget", (GameObject)gameObject);
-		ht.Add ("OnCompleteParams", (GameObject)me.transform.gameObject);
+		ht.Add ("OnCompleteTarget", gameObject);
+		ht.Add ("OnCompleteParams", me.gameObject);
 		ht.Add ("path", posArray);
 		
-		iTween.MoveTo (me.transform.gameObject, ht);
+		iTween.MoveTo (me.gameObject, ht);
 	}
 	
 	void OnLoadingMoveCompleted(){
@@ -641,8 +639,8 @@ public class SpriteBun : MonoBehaviour {
 		ht.Add ("LoopType", iTween.LoopType.none);
 		ht.Add ("EaseType", iTween.EaseType.easeInCubic);
 		ht.Add ("OnComplete", "AniDestroyBunCompleted");
-		ht.Add ("OnCompleteTarget", (GameObject)gameObject);
-		ht.Add ("OnCompleteParams", (GameObject)bun.gameObject);
+		ht.Add ("OnCompleteTarget", gameObject);
+		ht.Add ("OnCompleteParams", bun.gameObject);
 		ht.Add ("Scale", new Vector3 (scale, scale, scale));	
 		iTween.ScaleTo (bun.gameObject, ht);
 	}
@@ -661,7 +659,6 @@ public class SpriteBun : MonoBehaviour {
 	public void SetBunImage(){
 		
 		string spriteName = string.Empty;
-		string faceName = string.Empty;
 		
 		BunTableController.Instance.setFrameBackground(Col,Row, false);
 		
@@ -680,7 +677,6 @@ public class SpriteBun : MonoBehaviour {
 		
 		spriteName = spriteName.ToLower();
 
-		faceName = faceName.ToLower();
 		if(null == BunSprite){
 			BunSprite = gameObject.GetComponent<tk2dSprite>();
 		}
@@ -720,8 +716,6 @@ public class SpriteBun : MonoBehaviour {
             }
             else
             {
-				Vector3 v = cornerSprite.transform.position;
-				cornerSprite.transform.position = new Vector3(v.x, v.y, v.z);
                 CornerSprite.SwitchCollectionAndSprite(CornerSprite.collection, CornerSprite.GetSpriteIdByName(imageName));
                 CornerSprite.color = new Color(255, 255, 255, 254);
             }

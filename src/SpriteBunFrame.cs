@@ -29,9 +29,9 @@ public class SpriteBunFrame : MonoBehaviour {
 		if(null == myBoard){
 			// The board child is looked for every frame until it exists, then shares the frame's
 			// sprite collection.
-			Transform transform = gameObject.transform.Find("SpriteBunBoard");
-			if(null != transform){
-				myBoard = transform.GetComponent<tk2dSprite>();
+			Transform boardTransform = gameObject.transform.Find("SpriteBunBoard");
+			if(null != boardTransform){
+				myBoard = boardTransform.GetComponent<tk2dSprite>();
 				myBoard.collection = myFrame.collection;
 				myBoard.SwitchCollectionAndSprite(myFrame.collection, myFrame.GetSpriteIdByName("bun_empty"));
 				baseColorBoard = new Color(255,255,255,255);

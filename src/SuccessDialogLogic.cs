@@ -15,11 +15,11 @@ public class SuccessDialogLogic : MonoBehaviour {
 	void Awake () {
 		// Scaling multiplies the current size, so each text keeps its prefab proportions when it
 		// is scaled back by 10000.
-		starLabel.gameObject.transform.localScale = starLabel.gameObject.transform.localScale*0.0001f;
-		starText.gameObject.transform.localScale = starText.gameObject.transform.localScale*0.0001f;
-		coinLabel.gameObject.transform.localScale = coinLabel.gameObject.transform.localScale*0.0001f;
-		coinText.gameObject.transform.localScale = coinText.gameObject.transform.localScale*0.0001f;
-        youwin.gameObject.transform.localScale = youwin.gameObject.transform.localScale * 0.0001f;
+		starLabel.transform.localScale = starLabel.transform.localScale*0.0001f;
+		starText.transform.localScale = starText.transform.localScale*0.0001f;
+		coinLabel.transform.localScale = coinLabel.transform.localScale*0.0001f;
+		coinText.transform.localScale = coinText.transform.localScale*0.0001f;
+        youwin.transform.localScale = youwin.transform.localScale * 0.0001f;
 
 	}
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using Object=UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-public sealed class SyvolinHelper : object
+public sealed class SyvolinHelper
 {
 	public static void SetGameObjectLayerRecursively (GameObject obj, int newLayer)
 	{
@@ -24,32 +24,32 @@ public sealed class SyvolinHelper : object
 
 	public static ScreenAspectRatio GetScreenAspectRatio ()
 	{
-		float width = Screen.height / (float)Screen.width;
-		if (width > 1.77f && width < 1.80f) {
+		float ratio = Screen.height / (float)Screen.width;
+		if (ratio > 1.77f && ratio < 1.80f) {
 			return ScreenAspectRatio.AR_16_9_854x480_960x540_1280x720_1920x1080_1024x576;
 		}
 
-		if (width > 1.69f && width < 1.76f) {
+		if (ratio > 1.69f && ratio < 1.76f) {
 			return ScreenAspectRatio.AR_16_9_1024x600;
 		}
 
-		if (width > 1.55f && width < 1.65f) {
+		if (ratio > 1.55f && ratio < 1.65f) {
 			return ScreenAspectRatio.AR_16_10_1920x1200;
 		}
 
-		if (width >= 1.45f && width < 1.55f) {
+		if (ratio >= 1.45f && ratio < 1.55f) {
 			return ScreenAspectRatio.AR_3_2_480x320_960x640;
 		}
 
-		if (width >= 1.31f && width < 1.40f) {
+		if (ratio >= 1.31f && ratio < 1.40f) {
 			return ScreenAspectRatio.AR_4_3_640x480_1024x768;
 		}
 
-		if (width >= 1.24f && width < 1.29f) {
+		if (ratio >= 1.24f && ratio < 1.29f) {
 			return ScreenAspectRatio.AR_5_4_1280x1024;
 		}
 
-		if (width >= 1.6f && width < 1.7f) {
+		if (ratio >= 1.6f && ratio < 1.7f) {
 			return ScreenAspectRatio.AR_5_3_800x480;
 		}
 
@@ -70,9 +70,7 @@ public sealed class SyvolinHelper : object
 
 	public static bool DeviceIsiPad()
 	{
-		bool ret = false;
-
-		return ret;
+		return false;
 	}
 
 	public static void GotoAllGameBySyvolinMe ()
