@@ -452,8 +452,8 @@ public class BunTableController : MonoBehaviour
         SpriteBun bulldozer = pushKing.GetComponent<SpriteBun>();
         bulldozer.Status = BunStatus.Moving;
         bulldozer.Type = new TypeSet(BunEffect.Push, BunType.Other, BunAction.Locked, 0);
-        tk2dSprite bg = bulldozer.GetComponent<tk2dSprite>();
-        bg.SwitchCollectionAndSprite(bg.collection, bg.GetSpriteIdByName("push_move"));
+        tk2dSprite spBulldozer = bulldozer.GetComponent<tk2dSprite>();
+        spBulldozer.SwitchCollectionAndSprite(spBulldozer.collection, spBulldozer.GetSpriteIdByName("push_move"));
         bulldozer.transform.position = new Vector3(go.transform.position.x - 20, go.transform.position.y + 20, go.transform.position.z);
         bulldozer.transform.localScale = normalScaleVector3;
         bulldozer.transform.parent = go.transform;

@@ -32,7 +32,7 @@ public class PreLoadSetting : MonoBehaviour {
 		if ( null != gameObj){
 			// Sets x and y to 0 and flips the sign of z: a z of 5 becomes -5, and a second run
 			// restores it.
-			gameObj.transform.localPosition = new Vector3(0,0,0-(gameObj.transform.localPosition.z));
+			gameObj.transform.localPosition = new Vector3(0,0,-gameObj.transform.localPosition.z);
 		}
 
 		gameObj = GameObject.Find("Button_ByAnyTest");
