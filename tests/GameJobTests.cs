@@ -27,14 +27,20 @@ namespace Tests
 			return n;
 		}
 
-		/// <summary>Pops a group of 20, worth 2000 points, that leaves no group: the sweep starts.</summary>
-		static void PopTheLastGroupOfLevelOne(GamePlayer p)
+		/// <summary>Rows 0 and 1 red, the rest of the board without a group: a group of 20.</summary>
+		static void PaintTheLastGroup()
 		{
 			PaintNoGroups();
 			for (int x = 0; x < 10; x++) {
 				Paint(x, 0, BunType.Red);
 				Paint(x, 1, BunType.Red);
 			}
+		}
+
+		/// <summary>Pops a group of 20, worth 2000 points, that leaves no group: the sweep starts.</summary>
+		static void PopTheLastGroupOfLevelOne(GamePlayer p)
+		{
+			PaintTheLastGroup();
 			p.Execute("tap 0 0");
 			p.Execute("wait 0.2");
 			p.Execute("tap 0 0");
@@ -242,11 +248,7 @@ namespace Tests
 		public void ASecondTapPopsTheGroupForFiveNSquared()
 		{
 			GamePlayer p = Game();
-			PaintNoGroups();
-			for (int x = 0; x < 10; x++) {
-				Paint(x, 0, BunType.Red);
-				Paint(x, 1, BunType.Red);
-			}
+			PaintTheLastGroup();
 			p.Execute("tap 4 1");
 			p.Execute("wait 0.2");
 			p.Execute("tap 4 1");
